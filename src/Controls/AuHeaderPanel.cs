@@ -347,6 +347,8 @@ namespace Garvibex.Controls
 				
 				g.DrawRectangle( borderPen, rect.Left + (int)borderPen.Width / 2, rect.Top + (int)borderPen.Width / 2, rect.Width, rect.Height );			
 				rect.Offset( (int)borderPen.Width, (int)borderPen.Width );
+				rect.Width -= (int)borderPen.Width;
+				rect.Height -= (int)borderPen.Width;
 			}
 			else if( m_Edges != AnchorStyles.None )
 			{

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 using Garvibex.Win32;
@@ -86,7 +87,7 @@ namespace Garvibex.General
 							DrawEdges( g, m_Edges, rect, border, parentPen );
 						}
 					}
-					else if( drawState == DrawState.Disable ) // Disabled state 
+					else if( drawState == DrawState.Disabled ) // Disabled state 
 					{								
 						using( Brush backBrush = new SolidBrush( backColor ) )
 						{
@@ -112,9 +113,8 @@ namespace Garvibex.General
 		public static void RequestMouseLeaveMessage( IntPtr hWnd )
 		{
 			TRACKMOUSEEVENTS tme = new TRACKMOUSEEVENTS();
-			// cbSize must equal the structure size; 16 matches four 32-bit fields, and this breaks
-			// if the handle field is 64 bits.
-			tme.cbSize = (uint)16;
+			// cbSize must equal the structure size, which depends on the size of the handle field.
+			tme.cbSize = (uint)Marshal.SizeOf( typeof( TRACKMOUSEEVENTS ) );
 			// Asks the system to post a mouse-leave message once the cursor leaves hWnd; the
 			// request ends after one notification, so it must be made again.
 			tme.dwFlags = (uint)TRACKMOUSEEVENT.TME_LEAVE;
