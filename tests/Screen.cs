@@ -1,0 +1,61 @@
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Garvibex.Controls.Tests
+{
+	/// <summary>
+	/// Shows controls on a form and reads back what the screen shows of them.
+	/// </summary>
+	static class Screen
+	{
+		public static Form Show(params Control[] controls)
+		{
+			Form form = new Form { BackColor = Color.White, ClientSize = new Size(420, 300) };
+			form.Controls.AddRange(controls);
+			form.Show();
+			Pump();
+			return form;
+		}
+
+		public static void Pump()
+		{
+			for (int i = 0; i < 15; i++)
+			{
+				Application.DoEvents();
+				Thread.Sleep(20);
+			}
+		}
+
+		/// <summary>
+		/// The pixel at x, y of the whole control, border included.
+		/// </summary>
+		public static Color Pixel(Control control, int x, int y)
+		{
+			Point origin = control.Parent.PointToScreen(control.Location);
+			using (Bitmap bitmap = new Bitmap(1, 1))
+			{
+				using (Graphics g = Graphics.FromImage(bitmap))
+					g.CopyFromScreen(origin.X + x, origin.Y + y, 0, 0, new Size(1, 1));
+				return bitmap.GetPixel(0, 0);
+			}
+		}
+
+		public static void AssertColor(Color expected, Color actual)
+		{
+			Assert.Equal(expected.ToArgb(), actual.ToArgb());
+		}
+
+		/// <summary>
+		/// Moves the pointer over the control (true) or away from it.
+		/// </summary>
+		public static void Hover(Control control, bool over)
+		{
+			Cursor.Position = over ? control.Parent.PointToScreen(control.Location + new Size(control.Width / 2, control.Height / 2)) : new Point(1, 1);
+			Pump();
+		}
+	}
+}
