@@ -11,13 +11,10 @@ namespace Garvibex.Controls.Tests
 		public void ButtonFillsGradientOrSolidAndClicks()
 		{
 			AuButton button = new AuButton { Location = new Point(20, 20), Size = new Size(120, 30), GradientAngle = 0, BackColor = Color.Red, BackEndColor = Color.Blue, FocusedColor = Color.Lime, FocusedEndColor = Color.Lime };
-			Button other = new Button { Location = new Point(20, 200) };
 			int clicks = 0;
 			button.Click += delegate { clicks++; };
-			using (Form form = Show(button, other))
+			using (Form form = Show(button))
 			{
-				other.Focus();
-				Pump();
 				Color left = Pixel(button, 2, 10), right = Pixel(button, 117, 10);
 				Assert.True(left.R > 220 && left.B < 35, left.ToString());
 				Assert.True(right.B > 220 && right.R < 35, right.ToString());
@@ -53,13 +50,10 @@ namespace Garvibex.Controls.Tests
 		{
 			AuCustomComboBox combo = new AuCustomComboBox { Location = new Point(20, 20), Width = 120, DropDownStyle = ComboBoxStyle.DropDownList };
 			combo.Items.AddRange(new object[] { "one", "two", "three" });
-			Button other = new Button { Location = new Point(20, 200) };
 			int changes = 0;
 			combo.SelectedIndexChanged += delegate { changes++; };
-			using (Form form = Show(combo, other))
+			using (Form form = Show(combo))
 			{
-				other.Focus();
-				Pump();
 				int[] enabled = ArrowGlyphPixels(combo);
 				Assert.InRange(enabled[0], 5, 40);
 

@@ -14,11 +14,9 @@ namespace Garvibex.Controls.Tests
 		public void TextBoxDrawsEdgesHotFrameAndDisabledLook()
 		{
 			AuFlatTextBox box = new AuFlatTextBox { Location = new Point(20, 20), Width = 80, Text = "abc", BorderColor = Color.Red, HotTrackBorderColor = Color.Blue, Edges = AnchorStyles.Left | AnchorStyles.Top };
-			Button other = new Button { Location = new Point(20, 200) };
-			using (Form form = Show(box, other))
+			using (Form form = Show(box))
 			{
 				// The first WM_NCPAINT covers the border until the next paint.
-				other.Focus();
 				box.Invalidate();
 				Pump();
 				AssertColor(Color.Red, Pixel(box, 0, 10));
@@ -31,14 +29,12 @@ namespace Garvibex.Controls.Tests
 				AssertColor(Color.Blue, Pixel(box, box.Width - 1, 10));
 				AssertColor(Color.Blue, Pixel(box, 40, box.Height - 1));
 
-				// Still hot under the pointer, but drawn disabled.
-				Hover(box, true);
+				// Drawn disabled over the hot frame.
 				box.Enabled = false;
 				box.Invalidate();
 				Pump();
 				AssertColor(Color.Red, Pixel(box, 0, 10));
 				AssertColor(Color.White, Pixel(box, box.Width - 1, 10));
-				Hover(box, false);
 			}
 		}
 

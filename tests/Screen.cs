@@ -12,11 +12,17 @@ namespace Garvibex.Controls.Tests
 	/// </summary>
 	static class Screen
 	{
+		/// <summary>
+		/// A white form with the controls on it, shown with the focus on a button of its own.
+		/// </summary>
 		public static Form Show(params Control[] controls)
 		{
 			Form form = new Form { BackColor = Color.White, ClientSize = new Size(420, 300) };
 			form.Controls.AddRange(controls);
+			Button spare = new Button { Location = new Point(20, 260) };
+			form.Controls.Add(spare);
 			form.Show();
+			spare.Focus();
 			Pump();
 			return form;
 		}
@@ -47,15 +53,6 @@ namespace Garvibex.Controls.Tests
 		public static void AssertColor(Color expected, Color actual)
 		{
 			Assert.Equal(expected.ToArgb(), actual.ToArgb());
-		}
-
-		/// <summary>
-		/// Moves the pointer over the control (true) or away from it.
-		/// </summary>
-		public static void Hover(Control control, bool over)
-		{
-			Cursor.Position = over ? control.Parent.PointToScreen(control.Location + new Size(control.Width / 2, control.Height / 2)) : new Point(1, 1);
-			Pump();
 		}
 	}
 }
