@@ -13,7 +13,7 @@ namespace Garvibex.Controls
 			int left,top,width,height;
 			this.CalculateArrowBoxCoordinates(out left,out top,out width,out height);
 
-			// A triangle 7 pixels wide and 4 high, pointing down, centred in the arrow box.
+			// A small triangle pointing down, centred in the arrow box.
 			int x=left+width/2;
 			int y=top+height/2;
 			Point[] arrow=new Point[]{new Point(x-3,y-2),new Point(x+4,y-2),new Point(x,y+2)};
