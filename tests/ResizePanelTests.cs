@@ -28,6 +28,15 @@ namespace Garvibex.Controls.Tests
 				Assert.Equal(210, leftAnchored.Left);
 				Assert.Equal(new Rectangle(350, 40, 40, 20), rightAnchored.Bounds);
 				Assert.Equal(20, unplaced.Left);
+
+				Control late = new Button { Bounds = new Rectangle(30, 70, 40, 20), Anchor = AnchorStyles.Left | AnchorStyles.Top };
+				panel.Controls.Add(late);
+				panel.Controls.Remove(stretched);
+				panel.Width = 200;
+				Pump();
+				Assert.Equal(new Rectangle(110, 10, 40, 20), leftAnchored.Bounds);
+				Assert.Equal(150, rightAnchored.Left);
+				Assert.Equal(30, late.Left);
 			}
 		}
 

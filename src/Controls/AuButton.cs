@@ -80,7 +80,8 @@ namespace Garvibex.Controls
 		{
 			Graphics g=e.Graphics;
 			Rectangle tr=new Rectangle(new Point(0,0),this.Size);
-			g.Clip=new Region(tr);
+			using(Region clip=new Region(tr))
+				g.Clip=clip;
 			Color scolor;
 			Color ecolor;
 			// Focus takes priority over hover, and hover over the normal colours.
@@ -106,6 +107,7 @@ namespace Garvibex.Controls
 				fb=new SolidBrush(scolor);
 			
 			g.FillRectangle(fb,this.ClientRectangle);
+			fb.Dispose();
 			
 			SizeF strsize=g.MeasureString(this.Text,this.Font);
 			// Adding 0.5 rounds to the nearest pixel. Width 60 with text 40.4 wide gives 10. Text
@@ -114,16 +116,20 @@ namespace Garvibex.Controls
 			if(left<2)
 				left=2;
 			int top=(int)(((float)this.ClientRectangle.Height-strsize.Height)/2.0f+0.5f);
+			Pen pen=new Pen(Color.Black,1);
+			Brush textBrush=new SolidBrush(this.ForeColor);
 			if(this.Focused)
 			{
-				g.DrawRectangle(new Pen(Color.Black,1),0,0,this.ClientRectangle.Width-1,this.ClientRectangle.Height-1);
-				g.DrawString(this.Text,this.Font,new SolidBrush(this.ForeColor),left,top);
+				g.DrawRectangle(pen,0,0,this.ClientRectangle.Width-1,this.ClientRectangle.Height-1);
+				g.DrawString(this.Text,this.Font,textBrush,left,top);
 			}
 			else
 			{
-				g.DrawRectangle(new Pen(Color.Black,1),0,0,this.ClientRectangle.Width-1,this.ClientRectangle.Height-1);
-				g.DrawString(this.Text,this.Font,new SolidBrush(this.ForeColor),left,top);
+				g.DrawRectangle(pen,0,0,this.ClientRectangle.Width-1,this.ClientRectangle.Height-1);
+				g.DrawString(this.Text,this.Font,textBrush,left,top);
 			}
+			pen.Dispose();
+			textBrush.Dispose();
 		}
 
 		private void AuButton_Resize(object sender, System.EventArgs e)

@@ -263,7 +263,8 @@ namespace Garvibex.Controls
 			
 			// The rectangle starts one pixel outside the client area and stops short of the arrow
 			// column. With width 120 and a scroll bar width of 17 it is 103 wide.
-			g.FillRectangle(new SolidBrush(backColor),new Rectangle(this.ClientRectangle.Left-1,this.ClientRectangle.Top-1,this.ClientRectangle.Width-SystemInformation.VerticalScrollBarWidth,this.ClientRectangle.Height-2));
+			using(Brush brush=new SolidBrush(backColor))
+				g.FillRectangle(brush,new Rectangle(this.ClientRectangle.Left-1,this.ClientRectangle.Top-1,this.ClientRectangle.Width-SystemInformation.VerticalScrollBarWidth,this.ClientRectangle.Height-2));
 		}
 		internal void DrawComboBoxBorder(Graphics g,Color color,bool DrawFullRect)
 		{
@@ -309,7 +310,8 @@ namespace Garvibex.Controls
 				// The scroll bar width is usually wider than ARROW_WIDTH. With 17 the fill starts
 				// 2 pixels left of the arrow box and spans 17, covering the native arrow strip.
 				int erasewidth=SystemInformation.VerticalScrollBarWidth-ARROW_WIDTH;
-				g.FillRectangle(new SolidBrush(this.BackColor),new Rectangle(left-erasewidth,top,SystemInformation.VerticalScrollBarWidth,height));
+				using(Brush brush=new SolidBrush(this.BackColor))
+					g.FillRectangle(brush,new Rectangle(left-erasewidth,top,SystemInformation.VerticalScrollBarWidth,height));
 			}
 			
 			if(!disable)
@@ -323,6 +325,7 @@ namespace Garvibex.Controls
 			{			
 				g.FillRectangle(B,left-1,top-1,width+2,height+2);			
 			}
+			B.Dispose();
 			this.DrawArrowGlyph(g,disable);
 		}
 		internal void DrawComboBoxArrowSelected(Graphics g,bool erase)
@@ -333,7 +336,8 @@ namespace Garvibex.Controls
 			if(this.Enabled)
 			{
 				int erasewidth=SystemInformation.VerticalScrollBarWidth-ARROW_WIDTH;
-				g.FillRectangle(new SolidBrush(this.BackColor),new Rectangle(left-erasewidth,top,SystemInformation.VerticalScrollBarWidth,height));
+				using(Brush brush=new SolidBrush(this.BackColor))
+					g.FillRectangle(brush,new Rectangle(left-erasewidth,top,SystemInformation.VerticalScrollBarWidth,height));
 			}
 			
 			if(!erase)
@@ -343,22 +347,29 @@ namespace Garvibex.Controls
 				if(this.DroppedDown)
 				{
 					using(Graphics gr=this.CreateGraphics())
+					using(Brush pressedBrush=new SolidBrush(this.m_ButtonPressedColor))
+					using(Pen hotPen=new Pen(this.m_HotTrackColor,1))
 					{					
-						gr.FillRectangle(new SolidBrush(this.m_ButtonPressedColor),(left)-1,top-1,width+2,height+2);
-						gr.DrawRectangle(new Pen(new SolidBrush(this.m_HotTrackColor),1),left-1,top-1,width+2,height+3);
+						gr.FillRectangle(pressedBrush,(left)-1,top-1,width+2,height+2);
+						gr.DrawRectangle(hotPen,left-1,top-1,width+2,height+3);
 						this.DrawArrowGlyph(gr,false);
 					}
 					forceUpdate=true;
 					return;
 				}
 				
-				g.FillRectangle(new SolidBrush(this.m_ButtonPressedColor),(left)-1,top-1,width+2,height+2);
-				g.DrawRectangle(new Pen(new SolidBrush(this.m_HotTrackColor),1),left-1,top-2,width+2,height+3);
+				using(Brush pressedBrush=new SolidBrush(this.m_ButtonPressedColor))
+				using(Pen hotPen=new Pen(this.m_HotTrackColor,1))
+				{
+					g.FillRectangle(pressedBrush,(left)-1,top-1,width+2,height+2);
+					g.DrawRectangle(hotPen,left-1,top-2,width+2,height+3);
+				}
 
 			}
 			else
 			{
-				g.FillRectangle(new SolidBrush(this.BackColor),left-1,top-1,width+2,height+2);			
+				using(Brush brush=new SolidBrush(this.BackColor))
+					g.FillRectangle(brush,left-1,top-1,width+2,height+2);			
 			}
 			this.DrawArrowGlyph(g,false);
 		}
@@ -383,6 +394,7 @@ namespace Garvibex.Controls
 
 			if(!this.Enabled)
 			{
+				g.Dispose();
 				this.DrawDisableState();
 				return;
 			}
@@ -403,7 +415,7 @@ namespace Garvibex.Controls
 				else
 					DrawComboBoxBorder(g,this.m_BorderColor,false);
 			}
-			
+			g.Dispose();
 		}
 		internal void ForceUpdate()
 		{
@@ -444,15 +456,15 @@ namespace Garvibex.Controls
 
 			if(((IntPtr)lPram.hwnd != this.Handle)&&(!this.DroppedDown)&&(
 						(wparam == (IntPtr)WindowsAPI.WM_LBUTTONDOWN)||
-						(wparam == (IntPtr)WindowsAPI.WM_RBUTTONDOWN))||
-						(wparam == (IntPtr)WindowsAPI.WM_NCLBUTTONDOWN))
+						(wparam == (IntPtr)WindowsAPI.WM_RBUTTONDOWN)||
+						(wparam == (IntPtr)WindowsAPI.WM_NCLBUTTONDOWN)))
 			{
 				WindowsAPI.SetFocus(IntPtr.Zero);
 			}
 			else if(((IntPtr)lPram.hwnd != this.Handle)&&(!this.DroppedDown)&&(
 				(wparam == (IntPtr)WindowsAPI.WM_LBUTTONUP)||
-				(wparam == (IntPtr)WindowsAPI.WM_RBUTTONUP))||
-				(wparam == (IntPtr)WindowsAPI.WM_NCLBUTTONUP))
+				(wparam == (IntPtr)WindowsAPI.WM_RBUTTONUP)||
+				(wparam == (IntPtr)WindowsAPI.WM_NCLBUTTONUP)))
 			{
 				WindowsAPI.SetFocus(IntPtr.Zero);
 			}
@@ -487,7 +499,8 @@ namespace Garvibex.Controls
 				return;
 			}
 			
-			g.FillRectangle(new SolidBrush(this.BackColor),bounds.Left,bounds.Top,bounds.Width,bounds.Height);
+			using(Brush brush=new SolidBrush(this.BackColor))
+				g.FillRectangle(brush,bounds.Left,bounds.Top,bounds.Width,bounds.Height);
 			
 			if(editSel&&this.ContainsFocus)
 			{
@@ -520,7 +533,8 @@ namespace Garvibex.Controls
 				return;
 			}
 			
-			g.FillRectangle(new SolidBrush(this.BackColor),bounds.Left,bounds.Top,bounds.Width,bounds.Height);
+			using(Brush brush=new SolidBrush(this.BackColor))
+				g.FillRectangle(brush,bounds.Left,bounds.Top,bounds.Width,bounds.Height);
 			
 			if(editSel&&this.ContainsFocus)
 			{

@@ -181,7 +181,7 @@ namespace Garvibex.Controls
 
         private void ForcePaint(ref Message m)
         {
-            DrawTextBox(drawState);
+            DrawTextBox(Enabled ? drawState : DrawState.Disabled);
         }
 
         #endregion

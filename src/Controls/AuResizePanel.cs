@@ -76,8 +76,8 @@ namespace Garvibex.Controls
 				
 				if( ColumnNum >= 0 )
 				{
-					// Assumes Controls and ControlInfo share the same indexes, which holds only if
-					// children are not added, removed or reordered after Init.
+					// Assumes Controls and ControlInfo share the same indexes; adding or removing a
+					// child measures the gaps afresh, but reordering children after Init breaks it.
 					CControlInfo ctl = (CControlInfo)ControlInfo[i];
 					if( ( ctl.Anchor & AnchorStyles.Left ) != 0 &&	( ctl.Anchor & AnchorStyles.Right ) != 0 )
 					{
@@ -222,12 +222,14 @@ namespace Garvibex.Controls
 		{                        
             // Every new child starts in column 0.
             columns[e.Control] = "0";
+            if( !NotInit ) ColumnResize = true;
 		}
 		
 		private void RemoveChild( object sender, ControlEventArgs e )
 		// Remove child control from hashtable
 		{
             columns.Remove( e.Control );
+            if( !NotInit ) ColumnResize = true;
 		}
 
 	}
