@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using Garvibex.General;
 using Garvibex.Win32;
 
 namespace Garvibex.Controls
@@ -115,17 +116,16 @@ namespace Garvibex.Controls
 		}
 		protected override void WndProc(ref Message m)
 		{
-			bool ForceUpdate=false;
+			bool forcingPaint=false;
 
-			int msg=m.Msg;
-			if(msg==AuCustomComboBox.ARROW_WIDTH)
-				ForceUpdate=true;
+			if(m.Msg==(int)WindowMessage.WM_PAINT)
+				forcingPaint=true;
 			
 			// The custom repaint runs after the base handler, so it lands on top of the native
 			// drawing.
 			base.WndProc (ref m);
 			
-			if(ForceUpdate)
+			if(forcingPaint)
 				this.ForcePaint(ref m);
 		}
 		protected override void OnMouseEnter(EventArgs e)
