@@ -43,7 +43,7 @@ namespace Garvibex.Controls
         protected AnchorStyles m_Edges;
 		protected Color m_SelectionColor=SystemColors.Highlight;
 		#endregion
-		#region OverRideds
+		#region Overrides
 		protected override void OnPaint(PaintEventArgs pe)
 		{
 			base.OnPaint (pe);
@@ -107,12 +107,12 @@ namespace Garvibex.Controls
 					
 			// ComboBoxEdit marks the closed box's text area as opposed to a row in the list.
 			bool selected=(e.State & DrawItemState.Selected)>0;
-			bool vEditSel=(e.State & DrawItemState.ComboBoxEdit)>0;
+			bool editSel=(e.State & DrawItemState.ComboBoxEdit)>0;
 				
 			// An index of -1 means no item, for example an empty list or no selection, and nothing
 			// is drawn.
 			if(e.Index!=-1)
-				DrawComboBoxItem(g,rect,e.Index,selected,vEditSel);
+				DrawComboBoxItem(g,rect,e.Index,selected,editSel);
 		}
 		protected override void WndProc(ref Message m)
 		{
@@ -303,7 +303,7 @@ namespace Garvibex.Controls
 			int left,top,width,height;
 			this.CalculateArrowBoxCoordinates(out left,out top,out width,out height);
 			
-			Brush B=new SolidBrush(m_ButtonColor);
+			Brush buttonBrush=new SolidBrush(m_ButtonColor);
 			
 			if(this.Enabled)
 			{
@@ -319,13 +319,13 @@ namespace Garvibex.Controls
 				// This clears any pressed look first. The button fill then covers the glyph, which
 				// is drawn again at the end.
 				this.DrawComboBoxArrowSelected(g,true);
-				g.FillRectangle(B,left,top,width,height);
+				g.FillRectangle(buttonBrush,left,top,width,height);
 			}
 			else
 			{			
-				g.FillRectangle(B,left-1,top-1,width+2,height+2);			
+				g.FillRectangle(buttonBrush,left-1,top-1,width+2,height+2);			
 			}
-			B.Dispose();
+			buttonBrush.Dispose();
 			this.DrawArrowGlyph(g,disable);
 		}
 		internal void DrawComboBoxArrowSelected(Graphics g,bool erase)
@@ -350,7 +350,7 @@ namespace Garvibex.Controls
 					using(Brush pressedBrush=new SolidBrush(this.m_ButtonPressedColor))
 					using(Pen hotPen=new Pen(this.m_HotTrackColor,1))
 					{					
-						gr.FillRectangle(pressedBrush,(left)-1,top-1,width+2,height+2);
+						gr.FillRectangle(pressedBrush,left-1,top-1,width+2,height+2);
 						gr.DrawRectangle(hotPen,left-1,top-1,width+2,height+3);
 						this.DrawArrowGlyph(gr,false);
 					}
@@ -361,7 +361,7 @@ namespace Garvibex.Controls
 				using(Brush pressedBrush=new SolidBrush(this.m_ButtonPressedColor))
 				using(Pen hotPen=new Pen(this.m_HotTrackColor,1))
 				{
-					g.FillRectangle(pressedBrush,(left)-1,top-1,width+2,height+2);
+					g.FillRectangle(pressedBrush,left-1,top-1,width+2,height+2);
 					g.DrawRectangle(hotPen,left-1,top-2,width+2,height+3);
 				}
 
@@ -452,16 +452,16 @@ namespace Garvibex.Controls
 
 		private IntPtr MouseHook(int code,IntPtr wparam,IntPtr lparam)
 		{
-			MOUSEHOOKSTRUCT lPram=(MOUSEHOOKSTRUCT)Marshal.PtrToStructure(lparam,typeof(MOUSEHOOKSTRUCT));
+			MOUSEHOOKSTRUCT hookStruct=(MOUSEHOOKSTRUCT)Marshal.PtrToStructure(lparam,typeof(MOUSEHOOKSTRUCT));
 
-			if(((IntPtr)lPram.hwnd != this.Handle)&&(!this.DroppedDown)&&(
+			if((hookStruct.hwnd != this.Handle)&&(!this.DroppedDown)&&(
 						(wparam == (IntPtr)WindowsAPI.WM_LBUTTONDOWN)||
 						(wparam == (IntPtr)WindowsAPI.WM_RBUTTONDOWN)||
 						(wparam == (IntPtr)WindowsAPI.WM_NCLBUTTONDOWN)))
 			{
 				WindowsAPI.SetFocus(IntPtr.Zero);
 			}
-			else if(((IntPtr)lPram.hwnd != this.Handle)&&(!this.DroppedDown)&&(
+			else if((hookStruct.hwnd != this.Handle)&&(!this.DroppedDown)&&(
 				(wparam == (IntPtr)WindowsAPI.WM_LBUTTONUP)||
 				(wparam == (IntPtr)WindowsAPI.WM_RBUTTONUP)||
 				(wparam == (IntPtr)WindowsAPI.WM_NCLBUTTONUP)))
