@@ -23,8 +23,8 @@ namespace Garvibex.Controls
         public AuFlatTextBox()
         {
             BorderStyle = BorderStyle.Fixed3D;
-            m_BorderColor = ((SolidBrush)SystemBrushes.ControlDark).Color;
-            m_HotTrackColor = ((SolidBrush)SystemBrushes.ControlDark).Color;
+            m_BorderColor = SystemColors.ControlDark;
+            m_HotTrackColor = SystemColors.ControlDark;
         }
 
         protected override void OnMouseEnter(System.EventArgs e)

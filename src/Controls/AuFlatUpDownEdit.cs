@@ -24,8 +24,8 @@ namespace Garvibex.Controls
         public AuFlatUpDownEdit()
         {
             BorderStyle = BorderStyle.Fixed3D;
-            m_BorderColor = ((SolidBrush)SystemBrushes.ControlDark).Color;
-            m_HotTrackColor = ((SolidBrush)SystemBrushes.ControlDark).Color;
+            m_BorderColor = SystemColors.ControlDark;
+            m_HotTrackColor = SystemColors.ControlDark;
         }
 
         protected override void OnPaint(System.Windows.Forms.PaintEventArgs pe)
