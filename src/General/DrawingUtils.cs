@@ -19,13 +19,13 @@ namespace Garvibex.General
 		/// Draw edges around window.
 		/// </summary>
 		/// <param name="g"> </param>
-		/// <param name="m_Edges"> </param>
+		/// <param name="edges"> </param>
 		/// <param name="rect"> </param>
 		/// <param name="borderPen"> </param>
 		/// <param name="windowPen"> </param>
-		public static void DrawEdges( Graphics g, AnchorStyles m_Edges, Rectangle rect, Pen borderPen, Pen windowPen )
+		public static void DrawEdges( Graphics g, AnchorStyles edges, Rectangle rect, Pen borderPen, Pen windowPen )
 		{
-			if( m_Edges == AnchorStyles.None ) // Window border only
+			if( edges == AnchorStyles.None ) // Window border only
 			{																	
 				g.DrawRectangle( windowPen, rect.Left, rect.Top, rect.Width - 1, rect.Height - 1 );
 				return;
@@ -33,31 +33,31 @@ namespace Garvibex.General
 			
 			// Each side uses the border pen if its edge is selected and the window pen otherwise,
 			// so every side is always drawn.
-			Pen	drawPen = (( m_Edges & AnchorStyles.Left ) != 0) ? borderPen : windowPen;
+			Pen	drawPen = (( edges & AnchorStyles.Left ) != 0) ? borderPen : windowPen;
 			g.DrawLine( drawPen, new Point( rect.Left, rect.Top ), new Point( rect.Left, rect.Bottom - 1 ) );
 			
-			drawPen = (( m_Edges & AnchorStyles.Right ) != 0) ? borderPen : windowPen;
+			drawPen = (( edges & AnchorStyles.Right ) != 0) ? borderPen : windowPen;
 			g.DrawLine( drawPen, new Point( rect.Right - 1, rect.Top ), new Point( rect.Right - 1, rect.Bottom ) );
 			
-			drawPen = (( m_Edges & AnchorStyles.Top ) != 0) ? borderPen : windowPen;
+			drawPen = (( edges & AnchorStyles.Top ) != 0) ? borderPen : windowPen;
 			// Top and bottom lines run from Left + 1 to Right - 2 so they do not redraw the corner
 			// pixels already covered by the side lines.
 			g.DrawLine( drawPen, new Point( rect.Left + 1, rect.Top ), new Point( rect.Right - 2, rect.Top ) );
 			
-			drawPen = (( m_Edges & AnchorStyles.Bottom ) != 0) ? borderPen : windowPen;
+			drawPen = (( edges & AnchorStyles.Bottom ) != 0) ? borderPen : windowPen;
 			g.DrawLine( drawPen, new Point( rect.Left + 1, rect.Bottom - 1 ), new Point( rect.Right - 2, rect.Bottom - 1 ) );
 		}
 
-		public static void DrawTextBox( IntPtr Handle, Color parentColor, Color backColor, Color borderColor, Color hotTrackColor, bool m_HotTrack, AnchorStyles m_Edges, Font m_Font, string Text, DrawState drawState  )
+		public static void DrawTextBox( IntPtr hWnd, Color parentColor, Color backColor, Color borderColor, Color hotTrackColor, bool hotTrack, AnchorStyles edges, Font font, string text, DrawState drawState  )
 		{			
 			// User simulates text box
 			RECT wnd_rect = new RECT();
-			WindowsAPI.GetWindowRect( Handle, ref wnd_rect );
+			WindowsAPI.GetWindowRect( hWnd, ref wnd_rect );
 			// The window rectangle is in screen coordinates; moving it to 0,0 matches the window
 			// DC, which includes the non-client area.
 			Rectangle rect = new Rectangle( 0, 0, wnd_rect.right-wnd_rect.left, wnd_rect.bottom-wnd_rect.top );
 			
-			IntPtr hdc = WindowsAPI.GetWindowDC( Handle );
+			IntPtr hdc = WindowsAPI.GetWindowDC( hWnd );
 			
 			using( Graphics g = Graphics.FromHdc( hdc ) )
 			{
@@ -71,11 +71,11 @@ namespace Garvibex.General
 
 					if( drawState == DrawState.Normal ) // Normal state
 					{							
-						DrawEdges( g, m_Edges, rect, border, parentPen );
+						DrawEdges( g, edges, rect, border, parentPen );
 					}
 					else if( drawState == DrawState.Hot ) // Hot state
 					{
-						if( m_HotTrack )
+						if( hotTrack )
 						{
 							using( Pen hotTrackPen = new Pen( hotTrackColor ) )
 							{
@@ -84,7 +84,7 @@ namespace Garvibex.General
 						}
 						else
 						{
-							DrawEdges( g, m_Edges, rect, border, parentPen );
+							DrawEdges( g, edges, rect, border, parentPen );
 						}
 					}
 					else if( drawState == DrawState.Disabled ) // Disabled state 
@@ -94,20 +94,20 @@ namespace Garvibex.General
 							g.FillRectangle( backBrush, rect );
 						}
 						
-						Size sz = TextUtil.GetTextSize( g, Text, m_Font );
+						Size sz = TextUtil.GetTextSize( g, text, font );
 						// Disabled text is drawn one pixel in from the left edge and centred
 						// vertically using the measured text size.
 						Point drawPoint = new Point( rect.Left + 1, rect.Top + ( rect.Height - sz.Height ) / 2 );
 						
-						g.DrawString( Text, m_Font, SystemBrushes.ControlDark, drawPoint  );
+						g.DrawString( text, font, SystemBrushes.ControlDark, drawPoint  );
 						
-						DrawEdges( g, m_Edges, rect, border, parentPen );
+						DrawEdges( g, edges, rect, border, parentPen );
 					}					
 				}
 			}
 			// The DC from GetWindowDC must be released after the Graphics built on it has been
 			// disposed.
-			WindowsAPI.ReleaseDC( Handle, hdc );
+			WindowsAPI.ReleaseDC( hWnd, hdc );
 		}
 		
 		public static void RequestMouseLeaveMessage( IntPtr hWnd )
@@ -119,7 +119,7 @@ namespace Garvibex.General
 			// request ends after one notification, so it must be made again.
 			tme.dwFlags = (uint)TRACKMOUSEEVENT.TME_LEAVE;
 			tme.hWnd = hWnd;
-			tme.dwHoverTime = (uint)0;
+			tme.dwHoverTime = 0;
 			
 			WindowsAPI.TrackMouseEvent( ref tme );
 		}
