@@ -64,7 +64,7 @@ namespace Garvibex.Controls
 		protected override void OnPaint( PaintEventArgs pe )
 		{
 			Graphics g = pe.Graphics;
-			Rectangle rect = new Rectangle( this.DisplayRectangle.Location, this.DisplayRectangle.Size );
+			Rectangle rect = this.DisplayRectangle;
 			// Example: with CaptionHeight -1 and a 200-pixel-high panel, the caption is 200 pixels
 			// high and no client area is filled separately.
 			int captionHeight = (m_CaptionHeight<0) ? rect.Height : m_CaptionHeight;
@@ -121,7 +121,7 @@ namespace Garvibex.Controls
 			{			
 				using( SolidBrush clientBrush = new SolidBrush( this.BackColor ) )
 				{	
-					g.FillRectangle( clientBrush, new RectangleF( rect.X, rect.Y, rect.Width, rect.Height ) );
+					g.FillRectangle( clientBrush, rect );
 				}
 			}
 			
@@ -135,11 +135,11 @@ namespace Garvibex.Controls
 				// by the pen width.
 				rect.Height = captionHeight;
 
-				SizeF textHolder = g.MeasureString( m_Caption, this.Font );
+				SizeF textSize = g.MeasureString( m_Caption, this.Font );
 				// Centres the text vertically. Example: a 24-pixel caption with 13-pixel text
 				// moves down (24 - 13 + 1) / 2 = 6 pixels.
-				if( textHolder.Height < rect.Height )
-					rect.Y += (int)( rect.Height - textHolder.Height + 1 ) / 2;
+				if( textSize.Height < rect.Height )
+					rect.Y += (int)( rect.Height - textSize.Height + 1 ) / 2;
 				
 				using( SolidBrush fontBrush = new SolidBrush( this.ForeColor ) )
 				{
@@ -245,19 +245,19 @@ namespace Garvibex.Controls
 			get{ return m_Angle; }
 			set
 			{
-				int tmp = m_Angle;
+				int angle = m_Angle;
 				try
 				{
 					// Out-of-range values, including any outside the Int16 range, are silently
 					// ignored and the previous angle is kept.
-					tmp = Convert.ToInt16( value );
-					if( tmp < 0 || tmp > 359 ) return;
+					angle = Convert.ToInt16( value );
+					if( angle < 0 || angle > 359 ) return;
 				}
 				catch
 				{
 					return;
 				}
-				m_Angle = tmp;
+				m_Angle = angle;
 				if (m_UseGradient) Invalidate();
 			}
 		}
@@ -277,7 +277,7 @@ namespace Garvibex.Controls
 		}
 		
 		/// <summary>
-		/// Egdes color.
+		/// Edges color.
 		/// </summary>
 		[Category("Extended")]
 		public Color EdgesColor
