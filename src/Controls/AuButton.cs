@@ -100,22 +100,22 @@ namespace Garvibex.Controls
 				scolor=SColor;
 				ecolor=EColor;
 			}
-			Brush fb;
+			Brush fillBrush;
 			if(this.UseGradient)
-				fb=new LinearGradientBrush(tr,scolor,ecolor,this.m_Angle);
+				fillBrush=new LinearGradientBrush(tr,scolor,ecolor,this.m_Angle);
 			else
-				fb=new SolidBrush(scolor);
+				fillBrush=new SolidBrush(scolor);
 			
-			g.FillRectangle(fb,this.ClientRectangle);
-			fb.Dispose();
+			g.FillRectangle(fillBrush,this.ClientRectangle);
+			fillBrush.Dispose();
 			
 			SizeF strsize=g.MeasureString(this.Text,this.Font);
 			// Adding 0.5 rounds to the nearest pixel. Width 60 with text 40.4 wide gives 10. Text
 			// wider than the button is pinned at 2, while top is not clamped.
-			int left=(int)(((float)this.ClientRectangle.Width-strsize.Width)/2.0f+0.5f);
+			int left=(int)((this.ClientRectangle.Width-strsize.Width)/2.0f+0.5f);
 			if(left<2)
 				left=2;
-			int top=(int)(((float)this.ClientRectangle.Height-strsize.Height)/2.0f+0.5f);
+			int top=(int)((this.ClientRectangle.Height-strsize.Height)/2.0f+0.5f);
 			Pen pen=new Pen(Color.Black,1);
 			Brush textBrush=new SolidBrush(this.ForeColor);
 			if(this.Focused)
@@ -146,21 +146,21 @@ namespace Garvibex.Controls
 			}
 			set
 			{
-				int temp=m_Angle;
+				int angle=m_Angle;
 				try
 				{
 					// Values outside the Int16 range throw and fall into the catch. Those and
 					// anything outside 0 to 359 leave the angle unchanged.
-					temp=Convert.ToInt16(value);
+					angle=Convert.ToInt16(value);
 
-					if(temp<0||temp>359)
+					if(angle<0||angle>359)
 						return;
 				}
 				catch
 				{
 					return;
 				}
-				this.m_Angle=temp;
+				this.m_Angle=angle;
 				// The angle only affects the gradient brush, so no repaint is needed when a solid
 				// fill is in use.
 				if(m_UseGradient)
