@@ -72,28 +72,28 @@ namespace Garvibex.Controls
 			for( int i = 0; i < this.Controls.Count; ++i )
 			{
 				Control ctrl = this.Controls[i];
-				int ColumnNum = GetColumnNum( ctrl );						
+				int columnNum = GetColumnNum( ctrl );						
 				
-				if( ColumnNum >= 0 )
+				if( columnNum >= 0 )
 				{
 					// Assumes Controls and ControlInfo share the same indexes; adding or removing a
 					// child measures the gaps afresh, but reordering children after Init breaks it.
-					CControlInfo ctl = (CControlInfo)ControlInfo[i];
-					if( ( ctl.Anchor & AnchorStyles.Left ) != 0 &&	( ctl.Anchor & AnchorStyles.Right ) != 0 )
+					CControlInfo info = (CControlInfo)ControlInfo[i];
+					if( ( info.Anchor & AnchorStyles.Left ) != 0 &&	( info.Anchor & AnchorStyles.Right ) != 0 )
 					{
-						ctrl.Left = ctl.LeftSpace + partSize * ColumnNum;
+						ctrl.Left = info.LeftSpace + partSize * columnNum;
 						// Anchored to both sides, the control is stretched so its original left
 						// and right gaps inside the column are kept.
-						ctrl.Width = partSize * (ColumnNum + 1) - ctl.RightSpace - ctrl.Left;
+						ctrl.Width = partSize * (columnNum + 1) - info.RightSpace - ctrl.Left;
 					}
-					else if( ( ctl.Anchor & AnchorStyles.Left ) != 0 )
+					else if( ( info.Anchor & AnchorStyles.Left ) != 0 )
 					
-						ctrl.Left = ctl.LeftSpace + partSize * ColumnNum;
+						ctrl.Left = info.LeftSpace + partSize * columnNum;
 					
 
-					else if( ( ctl.Anchor & AnchorStyles.Right ) != 0 )
+					else if( ( info.Anchor & AnchorStyles.Right ) != 0 )
 					
-						ctrl.Left = partSize * (ColumnNum + 1) - ctl.RightSpace - ctrl.Width;
+						ctrl.Left = partSize * (columnNum + 1) - info.RightSpace - ctrl.Width;
 					
 				}
 			}
@@ -199,15 +199,15 @@ namespace Garvibex.Controls
 			
 			if( value == null || value.Length == 0 ) value = "0";
 			
-			int tmp = 0;
+			int column = 0;
 			try
 			{
-				tmp = Convert.ToInt32( value ); // property validation
-				if( tmp >= columnCount ) tmp = columnCount - 1;
+				column = Convert.ToInt32( value ); // property validation
+				if( column >= columnCount ) column = columnCount - 1;
 				// Negative numbers become -1, meaning the control does not belong to any column.
-				if( tmp < 0 ) tmp = -1; // property value WAS correct but column no. was wrong
+				if( column < 0 ) column = -1; // property value WAS correct but column no. was wrong
 				
-				columns[control] = tmp.ToString();
+				columns[control] = column.ToString();
 				
 			}
 			catch
